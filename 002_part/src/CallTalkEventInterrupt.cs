@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[AddComponentMenu("MR/Setting/CallEvent Interrupt")]
+public class CallTalkEventInterrupt : MonoBehaviour
+{
+	public TalkInterruptParam[] InterrputParam;
+}

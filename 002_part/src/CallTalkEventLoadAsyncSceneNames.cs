@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[AddComponentMenu("MR/Setting/CallEvent LoadAsyncSceneNames")]
+public class CallTalkEventLoadAsyncSceneNames : MonoBehaviour
+{
+	public string[] LoadAsyncSceneNames;
+}
