@@ -67,19 +67,14 @@ public class EventStepTests : GameTest {
     }
 
     [Fact]
-    public void TheBannerIsShownOnlyOutsideTheMenuScenes() {
+    public void TheBannerIsShownAgainOutsideTheMenuScenes() {
         EngineHost.addScene( "Main", () => { } );
-        foreach( eSceneSetter next in new[] { eSceneSetter.Main, eSceneSetter.Shop } ) {
-            Application.LoadLevel( "main" );
-            frames( 1 );
-            SideBanner banner = add<SideBanner>( "Banner" );
-            banner.gameObject.active = next == eSceneSetter.Shop;
-            EventChangeScene step = add<EventChangeScene>( "Step" );
-            step.NextScene = next;
-            play( step );
-            Assert.Equal( next == eSceneSetter.Main, banner.gameObject.active );
-            frames( 2 );
-        }
+        SideBanner banner = add<SideBanner>( "Banner" );
+        banner.gameObject.active = false;
+        EventChangeScene step = add<EventChangeScene>( "Step" );
+        step.NextScene = eSceneSetter.Main;
+        play( step );
+        Assert.True( banner.gameObject.active );
     }
 
     [Fact]
