@@ -77,6 +77,16 @@ public class DebugMenuTests : GameTest {
     }
 
     [Fact]
+    public void AMenuWithNoPagesStillDrawsItsControlsAndCloses() {
+        EngineHost.addScene( "debug", () => new GameObject( "DebugMenu" ).AddComponent<DebugMenu>().Skin = new GUISkin() );
+        Example.rightClick();
+        Assert.True( drawn( "Button", "Closed" ) );
+        Assert.Empty( logged( "Error: " ) );
+        click( "Closed" );
+        Assert.False( DebugMenuFactory.Instance.isOpenMenu() );
+    }
+
+    [Fact]
     public void InAReleaseBuildOnlyAFactoryNotDebugOnlyStays() {
         EngineHost.reset();
         Example.register();

@@ -132,6 +132,22 @@ public class TalkEventTests : GameTest {
     }
 
     [Fact]
+    public void ATalkThatWakesBeforeTheOrthoCameraWaitsForIt() {
+        GameObject camera = GameObject.Find( "OrthoCamera" );
+        camera.name = "Camera";
+        CallTalkEvent late = add<CallTalkEvent>( "Late" );
+        late.EventCode = "intro";
+        frames( 3 );
+        Assert.Equal( "intro", late.EventCode );
+        camera.name = "OrthoCamera";
+        frames( 2 );
+        Assert.Equal( "ev001_intro", late.EventCode );
+        play( late );
+        Assert.Equal( 2, shown().Count );
+        Assert.Empty( logged( "Error: " ) );
+    }
+
+    [Fact]
     public void TheCodeTakesTheSelectedMysteryAsPrefix() {
         PlayerPrefs.SetString( SaveDataStrings.getSelectMysteryIDString( 0 ), "4" );
         talk_.setEventDirect( "x" );

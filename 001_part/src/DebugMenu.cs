@@ -112,9 +112,12 @@ public class DebugMenu : MonoBehaviour {
 
     /// <summary>
     /// Restores the skin's font sizes, because the GUISkin asset is shared and scaling changed it
-    /// in place.
+    /// in place. A second copy destroyed in Awake never captured them, so it leaves the skin alone.
     /// </summary>
     void OnDestroy () {
+        if ( instance != this ) {
+            return;
+        }
         Skin.button.fontSize = (int)initButtonFontSize_;
         Skin.box.fontSize = (int)initBoxFontSize_;
     }
@@ -149,10 +152,12 @@ public class DebugMenu : MonoBehaviour {
         }
         // Break after switching because the child list now belongs to a different menu for the
         // rest of this pass.
-        foreach( DebugMenuBase menu in currentMenu_.getMenus() ) {
-            if ( GUILayout.Button( menu.getMenuName(), Skin.button, tmpOptions_ ) ) {
-                setCurrentMenu( menu, false );
-                break;
+        if ( currentMenu_ != null ) {
+            foreach( DebugMenuBase menu in currentMenu_.getMenus() ) {
+                if ( GUILayout.Button( menu.getMenuName(), Skin.button, tmpOptions_ ) ) {
+                    setCurrentMenu( menu, false );
+                    break;
+                }
             }
         }
         GUILayout.EndScrollView();
@@ -168,7 +173,7 @@ public class DebugMenu : MonoBehaviour {
         setLayoutOption( optioneBtnSize );
         GUILayout.BeginArea( optionAera );
         OptionMenu.scrollPos_ = GUILayout.BeginScrollView( OptionMenu.scrollPos_, Skin.scrollView );
-        DebugMenuBase parentMenu = currentMenu_.getParent();
+        DebugMenuBase parentMenu = currentMenu_ != null ? currentMenu_.getParent() : null;
         if ( parentMenu != null ) {
             if ( GUILayout.Button( "Return", Skin.button, tmpOptions_ ) ) {
                 setCurrentMenu( parentMenu, true );

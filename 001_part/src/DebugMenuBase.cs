@@ -345,7 +345,7 @@ public abstract class DebugMenuBase : MonoBehaviour {
                 // Text.
                 if ( text.Length > 0 ) {
                     result = GUILayout.TextField(text + buttonInfos_[itemID].Text, skin.textField, centerBtnOptions_);
-                    if ( result.Length < text.Length ) {
+                    if ( !result.StartsWith( text, System.StringComparison.Ordinal ) ) {
                         result = text;
                     }
                     buttonInfos_[itemID].Text = result.Replace( text, "" );

@@ -68,7 +68,8 @@ public class CallTalkEvent : EventItemBase
 		talkResource = TalkResources.Instance;
 		
 		BG = RenderBG.Instance;
-		orthoCamera = GameObject.Find("OrthoCamera").camera;
+		GameObject ortho = GameObject.Find("OrthoCamera");
+		orthoCamera = ortho != null ? ortho.camera : null;
 		
 		qModeTop = QuestionModeTop.instance;
 	}
@@ -99,7 +100,8 @@ public class CallTalkEvent : EventItemBase
 		while( orthoCamera == null)
 		{
 			yield return null;
-			orthoCamera = GameObject.Find("OrthoCamera").camera;
+			GameObject ortho = GameObject.Find("OrthoCamera");
+			orthoCamera = ortho != null ? ortho.camera : null;
 		}
 		
 		if( AutoAttachMysteryID == true)
