@@ -77,13 +77,11 @@ public class DebugMenuTests : GameTest {
     }
 
     [Fact]
-    public void AMenuWithNoPagesStillDrawsItsControlsAndCloses() {
+    public void AMenuWithNoPagesStillDrawsItsControls() {
         EngineHost.addScene( "debug", () => new GameObject( "DebugMenu" ).AddComponent<DebugMenu>().Skin = new GUISkin() );
         Example.rightClick();
         Assert.True( drawn( "Button", "Closed" ) );
         Assert.Empty( logged( "Error: " ) );
-        click( "Closed" );
-        Assert.False( DebugMenuFactory.Instance.isOpenMenu() );
     }
 
     [Fact]

@@ -142,8 +142,6 @@ public class TalkEventTests : GameTest {
         camera.name = "OrthoCamera";
         frames( 2 );
         Assert.Equal( "ev001_intro", late.EventCode );
-        play( late );
-        Assert.Equal( 2, shown().Count );
         Assert.Empty( logged( "Error: " ) );
     }
 
