@@ -229,7 +229,7 @@ public class DebugMenu : MonoBehaviour {
         if ( IsRatioConsider ) {
             Vector2 resolutionRate = getResolutionRate();
             // Side width is scaled by the horizontal rate, like the centre width.
-            width = multiplyHeigth( width, resolutionRate.x );
+            width = multiplyWidth( width, resolutionRate.x );
         }
         return width;
     }
@@ -239,7 +239,7 @@ public class DebugMenu : MonoBehaviour {
         if ( IsRatioConsider ) {
             Vector2 resolutionRate = getResolutionRate();
             // Height is scaled by the vertical rate. E.g. 50 at 640 tall becomes 100 at 1280.
-            height = multiplyWidth( height, resolutionRate.y );
+            height = multiplyHeigth( height, resolutionRate.y );
         }
         return height;
     }
@@ -257,8 +257,8 @@ public class DebugMenu : MonoBehaviour {
 
         // Fonts follow the vertical rate only; truncation to int means a base size of 15 at rate
         // 1.1 gives 16, not 16.5.
-        Skin.button.fontSize = ( int )( ( float )initButtonFontSize_ * resolutionRate_.y );
-        Skin.box.fontSize = ( int )( ( float )initBoxFontSize_ * resolutionRate_.y );
+        Skin.button.fontSize = ( int )( initButtonFontSize_ * resolutionRate_.y );
+        Skin.box.fontSize = ( int )( initBoxFontSize_ * resolutionRate_.y );
     }
 
     //--------------------------------------+
